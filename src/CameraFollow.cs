@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class CameraFollow : MonoBehaviour {
+
+    public float offset;
+    public Transform target;
+	
+	// LateUpdate is called on the end of the frame
+	void LateUpdate () {
+        // The camera only moves downward, following the ball once it drops below the camera.
+        if(target.position.y < transform.position.y) {
+            Vector3 v3 = new Vector3(transform.position.x, target.position.y + offset, transform.position.z);
+            transform.position = v3;
+        }
+    }
+}
