@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class UpdateTarget : MonoBehaviour {
+
+    // While false, FallingObjectsManager skips its spawns.
+    public static bool canSpawn = true;
+}

@@ -1,0 +1,22 @@
+// Stand-in for Unity's ads service, not the service: no ad is fetched; once initialized it is
+// ready, and an ad shown plays to its end.
+using System;
+
+namespace UnityEngine.Advertisements {
+    public enum ShowResult { Failed, Skipped, Finished }
+
+    public class ShowOptions {
+        public Action<ShowResult> resultCallback { get; set; }
+    }
+
+    public static class Advertisement {
+        public static bool isSupported => true;
+        public static bool isInitialized { get; private set; }
+
+        public static void Initialize(string gameId, bool testMode) => isInitialized = true;
+
+        public static bool IsReady(string placementId) => isInitialized;
+
+        public static void Show(string placementId, ShowOptions showOptions) => showOptions.resultCallback?.Invoke(ShowResult.Finished);
+    }
+}
