@@ -89,7 +89,8 @@ namespace UnityEngine {
                 Call(behaviour, "Start");
             }
             foreach (MonoBehaviour behaviour in Live()) Call(behaviour, "Update");
-            foreach (Routine routine in routines.Where(r => r.due <= Time.time && Live().Contains(r.owner)).ToList()) Resume(routine);
+            List<MonoBehaviour> live = Live();
+            foreach (Routine routine in routines.Where(r => r.due <= Time.time && live.Contains(r.owner)).ToList()) Resume(routine);
             foreach (MonoBehaviour behaviour in Live()) Call(behaviour, "LateUpdate");
         }
 
