@@ -51,7 +51,7 @@ static void Play(bool bomb, bool pause) {
     var game = Scenes.Game();
     Player.BombBall = bomb;
     UpdateTarget.canSpawn = !pause;
-    Transform ball = game.Ball.transform;
+    Transform ball = game.Ball.transform, tower = game.Spawner.parentObj.transform;
     float speed = 0;
     for (int frame = 1; frame <= 48; frame++) {
         speed -= 9.81f * Frame;
@@ -64,10 +64,9 @@ static void Play(bool bomb, bool pause) {
         if (frame % 8 == 0) {
             Console.WriteLine($"{frame * Frame}s | ball y {ball.position.y:0.00} | camera y {game.Camera.transform.position.y:0.00}"
                 + $" | material {game.Ball.GetComponent<Renderer>().sharedMaterial.name} | Fire {game.Ball.Fire.activeSelf}"
-                + $" | platforms {game.Spawner.parentObj.transform.childCount}");
+                + $" | platforms {tower.childCount}");
         }
     }
-    Transform tower = game.Spawner.parentObj.transform;
     for (int i = 0; i < tower.childCount; i++) {
         Transform platform = tower.GetChild(i);
         Console.WriteLine($"{platform.gameObject.name} | rotation y {platform.rotation.eulerAngles.y} | scale {platform.localScale}");
