@@ -27,7 +27,7 @@ public class ChangeMaterial : MonoBehaviour {
                 rend.sharedMaterial = material[8];
 
             } else {
-                if (Fire.activeInHierarchy == true) {
+                if (Fire && Fire.activeInHierarchy == true) {
                     // Restores the level material and hides Fire one second after the bomb state
                     // ends.
                     Invoke("DelayDeactivate", 1f);

@@ -149,6 +149,7 @@ public class JobTests {
     public void BallStartsWithTheMaterialOfTheSavedLevel() {
         PlayerPrefs.SetInt("LevelDone", 3);
         var game = Scenes.Game();
+        game.Ball.Fire = null; // a ball with no Fire assigned runs too
         Frames(1);
         Assert.Equal("Level3", game.Ball.GetComponent<Renderer>().sharedMaterial.name);
     }
