@@ -79,7 +79,7 @@ public class CharacterSelection : MonoBehaviour
         // Character 0 is always marked owned; the local copy picks this up on the following frame.
         PlayerPrefs.SetInt("IsCharacterBought?" + 0, 1);
 
-        // Reread each frame so coins granted by AdCallbackhanler appear without reopening the
+        // Reread each frame so coins granted by AdCallbackHandler appear without reopening the
         // shop.
         Money = PlayerPrefs.GetInt("MoneyCount", 0);
         MoneyTxt.text = (Money + "");
@@ -207,7 +207,7 @@ public class CharacterSelection : MonoBehaviour
     public void ShowUnityAd(string zone = "rewardedVideo") //ShowRewardedVideo
     {
         ShowOptions options = new ShowOptions();
-        options.resultCallback = AdCallbackhanler;
+        options.resultCallback = AdCallbackHandler;
         if (Advertisement.IsReady(zone) && Advertisement.isInitialized)
         {
             Advertisement.Show(zone, options); //show placement ads when player wants to.
@@ -217,7 +217,7 @@ public class CharacterSelection : MonoBehaviour
 
     }
 
-    void AdCallbackhanler(ShowResult optionsResult) //rewarded video result handling
+    void AdCallbackHandler(ShowResult optionsResult) //rewarded video result handling
     {
         switch (optionsResult)
         {
