@@ -9,9 +9,9 @@ public class CharacterSelection : MonoBehaviour
 
     public GameObject[] Character;
     /// <summary>
-    /// CarBought[i] is 1 when character i is owned, mirroring the "IsCharacterBought?" + i keys.
+    /// CharacterBought[i] is 1 when character i is owned, mirroring the "IsCharacterBought?" + i keys.
     /// </summary>
-    private int[] CarBought;
+    private int[] CharacterBought;
 
     public int[] CharacterPrice;
 
@@ -40,7 +40,7 @@ public class CharacterSelection : MonoBehaviour
     void Start()
     {
 
-        CarBought = new int[Character.Length];
+        CharacterBought = new int[Character.Length];
 
         // Display the card that the player had selected the last time they played
        
@@ -72,7 +72,7 @@ public class CharacterSelection : MonoBehaviour
         for (int i = 0; i < Character.Length; i++)
         {
 
-            CarBought[i] = PlayerPrefs.GetInt("IsCharacterBought?" + i, 0);
+            CharacterBought[i] = PlayerPrefs.GetInt("IsCharacterBought?" + i, 0);
 
         }
 
@@ -86,7 +86,7 @@ public class CharacterSelection : MonoBehaviour
 
 
         // An unowned character shows its price and Buy; an owned one shows Select instead.
-        if (CarBought[CharacterNumber] == 0)
+        if (CharacterBought[CharacterNumber] == 0)
         {
 
             PricePanel.gameObject.SetActive(true);
@@ -111,7 +111,7 @@ public class CharacterSelection : MonoBehaviour
     {
 
         // Wraps from the last index back to 0. Only the current character stays active.
-        if (CharacterNumber != (Character.Length - 1))     // car index is not equal to max
+        if (CharacterNumber != (Character.Length - 1))     // character index is not equal to max
         {
 
             CharacterNumber++;
@@ -120,7 +120,7 @@ public class CharacterSelection : MonoBehaviour
             Character[CharacterNumber - 1].gameObject.SetActive(false);
 
         }
-        else       //car index is equal to the max
+        else       //character index is equal to the max
         {
 
             Character[CharacterNumber].gameObject.SetActive(false);
@@ -163,11 +163,11 @@ public class CharacterSelection : MonoBehaviour
             audio.Play();
 
             Money = Money - CharacterPrice[CharacterNumber];
-            PlayerPrefs.SetInt("MoneyCount", Money);   // money - the cost of the car
+            PlayerPrefs.SetInt("MoneyCount", Money);   // money - the cost of the character
             PlayerPrefs.SetInt("IsCharacterBought?" + CharacterNumber, 1);
             PlayerPrefs.SetInt("SelectedCharacter", CharacterNumber);   //set the selected character
 
-            CarBought[CharacterNumber] = 1;
+            CharacterBought[CharacterNumber] = 1;
 
         }
         else
@@ -243,16 +243,16 @@ public class CharacterSelection : MonoBehaviour
     {
         Debug.Log("wtf");
         
-        CarBought[0] = PlayerPrefs.GetInt("IsCharacter1Bought?", 1);
-        CarBought[1] = PlayerPrefs.GetInt("IsCharacter2Bought?", 0);
-        CarBought[2] = PlayerPrefs.GetInt("IsCharacter3Bought?", 0);
-        CarBought[3] = PlayerPrefs.GetInt("IsCharacter4Bought?", 0);
-        CarBought[4] = PlayerPrefs.GetInt("IsCharacter5Bought?", 0);
-        CarBought[5] = PlayerPrefs.GetInt("IsCharacter6Bought?", 0);
-        CarBought[6] = PlayerPrefs.GetInt("IsCharacter7Bought?", 0);
-        CarBought[7] = PlayerPrefs.GetInt("IsCharacter8Bought?", 0);
-        CarBought[8] = PlayerPrefs.GetInt("IsCharacter9Bought?", 0);
-        CarBought[9] = PlayerPrefs.GetInt("IsCharacter10Bought?", 0);
-        CarBought[10] = PlayerPrefs.GetInt("IsCharacter11Bought?", 0);
+        CharacterBought[0] = PlayerPrefs.GetInt("IsCharacter1Bought?", 1);
+        CharacterBought[1] = PlayerPrefs.GetInt("IsCharacter2Bought?", 0);
+        CharacterBought[2] = PlayerPrefs.GetInt("IsCharacter3Bought?", 0);
+        CharacterBought[3] = PlayerPrefs.GetInt("IsCharacter4Bought?", 0);
+        CharacterBought[4] = PlayerPrefs.GetInt("IsCharacter5Bought?", 0);
+        CharacterBought[5] = PlayerPrefs.GetInt("IsCharacter6Bought?", 0);
+        CharacterBought[6] = PlayerPrefs.GetInt("IsCharacter7Bought?", 0);
+        CharacterBought[7] = PlayerPrefs.GetInt("IsCharacter8Bought?", 0);
+        CharacterBought[8] = PlayerPrefs.GetInt("IsCharacter9Bought?", 0);
+        CharacterBought[9] = PlayerPrefs.GetInt("IsCharacter10Bought?", 0);
+        CharacterBought[10] = PlayerPrefs.GetInt("IsCharacter11Bought?", 0);
     }
 }
