@@ -9,8 +9,7 @@ public class CameraFollow : MonoBehaviour {
 	void LateUpdate () {
         // The camera only moves downward, following the ball once it drops below the camera.
         if(target.position.y < transform.position.y) {
-            Vector3 v3 = new Vector3(transform.position.x, target.position.y + offset, transform.position.z);
-            transform.position = v3;
+            transform.position = new Vector3(transform.position.x, target.position.y + offset, transform.position.z);
         }
     }
 }
