@@ -4,10 +4,10 @@ using UnityEngine.Advertisements;
 using Xunit;
 
 // One class, so the tests that share PlayerPrefs, the frame loop and Time run one at a time.
-public class JobTests {
+public class GameTests {
     static readonly float[] Angles = { 44, -7, 108, 151, 44, -7, 108, 151, 0 };
 
-    public JobTests() {
+    public GameTests() {
         PlayerPrefs.DeleteAll();
         Player.BombBall = false;
         UpdateTarget.canSpawn = true;
